@@ -22,10 +22,10 @@ namespace ConsoleApplication1
             //Check if user supplied a Linker name file.
             try
                 {
-                if (File.Exists("..\\..\\source\\linker_name.txt") == true)
+                if (File.Exists("../../source/linker_name.txt") == true)
                     {
                     //Search in source dir for linker_name.txt file.
-                    StreamReader datafile = File.OpenText("..\\..\\source\\linker_name.txt");
+                    StreamReader datafile = File.OpenText("../../source/linker_name.txt");
                     Console.WriteLine("linker_name.txt found in source folder!");
                     Linker_name = datafile.ReadToEnd();
                     datafile.Dispose();
@@ -33,7 +33,7 @@ namespace ConsoleApplication1
                 else
                     {
                     //Take default linker_name.txt file in the tools folder
-                    StreamReader datafile = File.OpenText("..\\linker_name.txt");
+                    StreamReader datafile = File.OpenText("../linker_name.txt");
                     Linker_name = datafile.ReadToEnd();
                     datafile.Dispose();
                     }
@@ -55,16 +55,16 @@ namespace ConsoleApplication1
             try
                 {
                 StreamReader datafile;
-                if (File.Exists("..\\..\\source\\linker_header.txt") == true)
+                if (File.Exists("../../source/linker_header.txt") == true)
                     {
                     //Search in source dir for linker_header.txt file.
-                    datafile = File.OpenText("..\\..\\source\\linker_header.txt");
+                    datafile = File.OpenText("../../source/linker_header.txt");
                     Console.WriteLine("linker_header.txt found in source folder!");
                     }
                 else
                     {
                     //Take default linker_header.txt in the tools folder
-                    datafile = File.OpenText("..\\linker_header.txt");
+                    datafile = File.OpenText("../linker_header.txt");
                     }
 
 
@@ -106,16 +106,16 @@ namespace ConsoleApplication1
             try
                 {
                 StreamReader datafile;
-                if (File.Exists("..\\..\\source\\linker_footer.txt") == true)
+                if (File.Exists("../../source/linker_footer.txt") == true)
                     {
                     //Search in source dir for linker_footer.txt file.
-                    datafile = File.OpenText("..\\..\\source\\linker_footer.txt");
+                    datafile = File.OpenText("../../source/linker_footer.txt");
                     Console.WriteLine("linker_footer.txt found in source folder!");
                     }
                 else
                     {
                     //Take default linker_footer.txt in the tools folder
-                    datafile = File.OpenText("..\\linker_footer.txt");
+                    datafile = File.OpenText("../linker_footer.txt");
                     }
 
 
@@ -163,7 +163,7 @@ namespace ConsoleApplication1
             
             try
                 {
-                StreamReader datafile = File.OpenText("..\\..\\source\\source_makefile");
+                StreamReader datafile = File.OpenText("../../source/source_makefile");
 
 
                 while (datafile.EndOfStream != true)
@@ -237,21 +237,21 @@ namespace ConsoleApplication1
             //Set local directory path.
             string curDir = Directory.GetCurrentDirectory();
             //Truncate one index (becuase a .\obj directory is always in a project directory)
-            int i = curDir.LastIndexOf(@"\");
+            int i = curDir.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             string sourceDir = curDir.Substring(0, i);
 
 
             //Truncate one index from project directory in order to reach project_name directory level.
-            i = sourceDir.LastIndexOf(@"\");
-            sourceDir = sourceDir.Substring(0, i) + @"\source";
+            i = sourceDir.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+            sourceDir = sourceDir.Substring(0, i) + "/source";
 
 
             //Check write protection on the existing file.
             try
             {
-                if ((File.GetAttributes(sourceDir + @"\" + Linker_name) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
+                if ((File.GetAttributes(sourceDir + "/" + Linker_name) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
                 {
-                    File.SetAttributes(sourceDir + @"\" + Linker_name, File.GetAttributes(sourceDir + @"\" + Linker_name) & ~FileAttributes.ReadOnly);
+                    File.SetAttributes(sourceDir + "/" + Linker_name, File.GetAttributes(sourceDir + "/" + Linker_name) & ~FileAttributes.ReadOnly);
                     Console.WriteLine("Remove the readonly attribute from the " + Linker_name + " file!!!");
                 }
             }
@@ -259,7 +259,7 @@ namespace ConsoleApplication1
             {
             }
             StreamWriter sw;
-            sw = File.CreateText(sourceDir + @"\" + Linker_name);
+            sw = File.CreateText(sourceDir + "/" + Linker_name);
 
             //Write line by line.
             sw.Write(Linker_header_buffer2);        

@@ -19,16 +19,16 @@ namespace ConsoleApplication1
 
             try
                 {    
-                if (File.Exists("..\\..\\source\\path_header.txt")==true)
+                if (File.Exists("../../source/path_header.txt")==true)
                     {
                     //Search in source dir for path_header.txt file.
-                    datafile = File.OpenText("..\\..\\source\\path_header.txt");
+                    datafile = File.OpenText("../../source/path_header.txt");
                     Console.WriteLine("path_header.txt found in source folder!");
                     }
                 else
                     {
                     //Take default path_header.txt in the tools folder
-                    datafile = File.OpenText("..\\path_header.txt");
+                    datafile = File.OpenText("../path_header.txt");
                     }
 
                 header_part = datafile.ReadToEnd();
@@ -41,16 +41,16 @@ namespace ConsoleApplication1
             //Check if user supplied a search filter file.
             try
                 {
-                if (File.Exists("..\\..\\source\\path_key.txt") == true)
+                if (File.Exists("../../source/path_key.txt") == true)
                     {
                     //Search in source dir for path_key.txt file.
-                    datafile = File.OpenText("..\\..\\source\\path_key.txt");
+                    datafile = File.OpenText("../../source/path_key.txt");
                     Console.WriteLine("path_key.txt found in source folder!");
                     }
                 else
                     {
                     //Take default path_key.txt in the tools folder
-                    datafile = File.OpenText("..\\path_key.txt");
+                    datafile = File.OpenText("../path_key.txt");
                     }
                 search_key = datafile.ReadToEnd();
                 datafile.Dispose();
@@ -62,17 +62,17 @@ namespace ConsoleApplication1
             //Set local directory path.
             string curDir = Directory.GetCurrentDirectory();
             //Truncate one index (becuase a .\obj directory is always in a project directory)
-            int i=curDir.LastIndexOf(@"\");
+            int i=curDir.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             string sourceDir = curDir.Substring(0, i);
 
 
             //Truncate one index from project directory in order to reach project_name directory level.
-            i = sourceDir.LastIndexOf(@"\");
-            sourceDir = sourceDir.Substring(0, i) + @"\source";
+            i = sourceDir.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+            sourceDir = sourceDir.Substring(0, i) + "/source";
             
 
             StreamWriter file;
-            file =File.CreateText(curDir.Substring(0,i) + @"\temp.txt");
+            file =File.CreateText(curDir.Substring(0,i) + "/temp.txt");
 
             string currentDirName = Directory.GetCurrentDirectory();
             
@@ -87,7 +87,7 @@ namespace ConsoleApplication1
             string MyData="";
             try
                 {
-                datafile = File.OpenText(curDir.Substring(0,i) + @"\temp.txt");
+                datafile = File.OpenText(curDir.Substring(0,i) + "/temp.txt");
                 
                 MyData = datafile.ReadToEnd();
                 datafile.Dispose();
@@ -99,16 +99,16 @@ namespace ConsoleApplication1
         
            }
 
-            File.Delete(curDir.Substring(0, i) + @"\temp.txt");
+            File.Delete(curDir.Substring(0, i) + "/temp.txt");
             //remove last "\"
             MyData=MyData.Substring(0,MyData.Length-3)+"\n";
 
 
 
             try{
-            if ((File.GetAttributes(curDir.Substring(0,i) + @"\include_path_list") & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
+            if ((File.GetAttributes(curDir.Substring(0,i) + "/include_path_list") & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
                 {
-                File.SetAttributes(curDir.Substring(0,i) + @"\include_path_list",File.GetAttributes(curDir.Substring(0,i) + @"\include_path_list") &~FileAttributes.ReadOnly);
+                File.SetAttributes(curDir.Substring(0,i) + "/include_path_list",File.GetAttributes(curDir.Substring(0,i) + "/include_path_list") &~FileAttributes.ReadOnly);
                 Console.WriteLine("Remove the readonly attribute from the include_path_list file!!!");
                 }
             }
@@ -119,7 +119,7 @@ namespace ConsoleApplication1
 
             //Write the whole content at once (using the synchronized '.write' instead on the ansync '.writeline'.
             //Hope this holp with the boot-clock freezeing -issuse.
-            file = File.CreateText(curDir.Substring(0, i) + @"\include_path_list");
+            file = File.CreateText(curDir.Substring(0, i) + "/include_path_list");
             file.Write(MyData);
             
             // Close the stream
@@ -182,16 +182,16 @@ namespace ConsoleApplication1
 
                 try
                     {    
-                    if (File.Exists("..\\..\\source\\path_header.txt") == true)
+                    if (File.Exists("../../source/path_header.txt") == true)
                         {
                         //Search in source dir for path_header.txt file.
-                        datafile = File.OpenText("..\\..\\source\\path_header.txt");
+                        datafile = File.OpenText("../../source/path_header.txt");
                         Console.WriteLine("path_header.txt found in source folder!");
                         }
                     else
                         {
                         //Take default path_header.txt in the tools folder
-                        datafile = File.OpenText("..\\path_header.txt");
+                        datafile = File.OpenText("../path_header.txt");
                         }
 
                     header_part = datafile.ReadToEnd();
@@ -216,16 +216,16 @@ namespace ConsoleApplication1
                 //Check if user supplied a search filter file.
                 try
                     {
-                    if (File.Exists("..\\..\\source\\path_key.txt") == true)
+                    if (File.Exists("../../source/path_key.txt") == true)
                         {
                         //Search in source dir for path_key.txt file.
-                        datafile = File.OpenText("..\\..\\source\\path_key.txt");
+                        datafile = File.OpenText("../../source/path_key.txt");
                         Console.WriteLine("path_key.txt found in source folder!");
                         }
                     else
                         {
                         //Take default path_key.txt in the tools folder
-                        datafile = File.OpenText("..\\path_key.txt");
+                        datafile = File.OpenText("../path_key.txt");
                         }
                     search_key = datafile.ReadToEnd();
                     datafile.Dispose();
@@ -237,17 +237,17 @@ namespace ConsoleApplication1
                 //Set local directory path.
                 string curDir = Directory.GetCurrentDirectory();
                 //Truncate one index (becuase a .\obj directory is always in a project directory)
-                int i = curDir.LastIndexOf(@"\");
+                int i = curDir.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
                 string sourceDir = curDir.Substring(0, i);
 
 
                 //Truncate one index from project directory in order to reach project_name directory level.
-                i = sourceDir.LastIndexOf(@"\");
-                sourceDir = sourceDir.Substring(0, i) + @"\source";
+                i = sourceDir.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+                sourceDir = sourceDir.Substring(0, i) + "/source";
 
                 
                 StreamWriter file;
-                file = File.CreateText(curDir.Substring(0, i) + @"\temp.txt");
+                file = File.CreateText(curDir.Substring(0, i) + "/temp.txt");
 
                 string currentDirName = Directory.GetCurrentDirectory();
 
@@ -259,15 +259,15 @@ namespace ConsoleApplication1
                 file.Dispose();
 
                 //remove last "\"
-                MyData = MyData.Substring(0, MyData.Length - 3)+"\n";
+                MyData = MyData.Substring(0, MyData.Length - 1 - Environment.NewLine.Length)+"\n";
 
 
 
                 try
                     {
-                    if ((File.GetAttributes(curDir.Substring(0, i) + @"\include_path_file") & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
+                    if ((File.GetAttributes(curDir.Substring(0, i) + "/include_path_file") & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
                         {
-                        File.SetAttributes(curDir.Substring(0, i) + @"\include_path_file", File.GetAttributes(curDir.Substring(0, i) + @"\include_path_file") & ~FileAttributes.ReadOnly);
+                        File.SetAttributes(curDir.Substring(0, i) + "/include_path_file", File.GetAttributes(curDir.Substring(0, i) + "/include_path_file") & ~FileAttributes.ReadOnly);
                         Console.WriteLine("Remove the readonly attribute from the include_path_file file!!!");
                         }
                     }
@@ -278,7 +278,7 @@ namespace ConsoleApplication1
 
                 //Write the whole content at once (using the synchronized '.write' instead on the ansync '.writeline'.
                 //Hope this holp with the boot-clock freezeing -issuse.
-                file = File.CreateText(curDir.Substring(0, i) + @"\include_path_file");
+                file = File.CreateText(curDir.Substring(0, i) + "/include_path_file");
                 file.Write(MyData);
 
                 // Close the stream
