@@ -1,12 +1,17 @@
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Xunit;
 
 namespace PathBuilder.Tests
 {
-    public class ProgramTests
+    public class ProgramTests : System.IDisposable
     {
+        private readonly System.Collections.Generic.List<string> made = new System.Collections.Generic.List<string>();
+
+        public void Dispose() => made.ForEach(dir => Directory.Delete(dir, true));
+
         // Runs the built PathBuilder.dll as a user does, with the given working directory.
         internal static string Run(string workDir)
         {
@@ -18,15 +23,16 @@ namespace PathBuilder.Tests
             return output;
         }
 
-        internal static string NewDir()
+        internal string NewDir()
         {
             var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
+            made.Add(dir);
             return dir;
         }
 
         // Makes <project>/tools/Utilities and the given files (relative path, content, ...) under <project>.
-        internal static string NewProject(params string[] files)
+        internal string NewProject(params string[] files)
         {
             var project = NewDir();
             Directory.CreateDirectory(System.IO.Path.Combine(project, "tools", "Utilities"));
@@ -106,6 +112,42 @@ namespace PathBuilder.Tests
             Assert.Contains("path_key.txt found in source folder!", output);
             Assert.Contains("Remove the readonly attribute from the include_path_list file!!!", output);
             Assert.Equal("-Iapp/\n", File.ReadAllText(list));
+        }
+
+        [Fact]
+        public void CprojectToolsGetEachSourceFolderOnceInOneIncludePathsOption()
+        {
+            var project = NewProject("tools/source/inc/h.h", "", "tools/source/lib/x/l.h", "");
+            string Quoted(string folder) => "\"" + System.IO.Path.Combine(project, "tools", "source", folder) + "\"";
+            var cproject = System.IO.Path.Combine(project, "tools", ".cproject");
+            File.WriteAllText(cproject, new XElement("cproject",
+                new XElement("storageModule", new XAttribute("moduleId", "org.eclipse.cdt.core.settings"),
+                    new XElement("cconfiguration",
+                        new XElement("storageModule", new XAttribute("moduleId", "cdtBuildSystem"),
+                            new XElement("configuration", new XElement("folderInfo", new XElement("toolChain",
+                                new XElement("tool", new XAttribute("name", "GNU C")),
+                                new XElement("tool", new XAttribute("name", "GNU C++"),
+                                    new XElement("option", new XAttribute("name", "Include Paths"),
+                                        new XElement("listOptionValue", new XAttribute("value", Quoted("inc"))))),
+                                new XElement("tool", new XAttribute("name", "Assembly"))))))))).ToString());
+
+            Assert.Contains("PathBuilder: Eclipse .cproject file updated!!", Run(Utilities(project)));
+            var tools = XDocument.Load(cproject).Descendants("tool").ToList();
+            Assert.Equal(new[] { "GNU C", "GNU C++", "Assembly" }, tools.Select(t => (string)t.Attribute("name")));
+            foreach (var tool in tools)
+            {
+                var option = Assert.Single(tool.Elements("option"));
+                Assert.Equal(new[] { Quoted("inc"), Quoted("lib"), Quoted("lib/x") },
+                    option.Elements("listOptionValue").Select(v => (string)v.Attribute("value")).OrderBy(v => v, System.StringComparer.Ordinal));
+            }
+        }
+
+        [Fact]
+        public void WithoutCprojectNoEclipseLineAndTheOtherJobsStillRun()
+        {
+            var output = Run(Utilities(NewProject("source/app/a.c", "")));
+            Assert.DoesNotContain("Eclipse", output);
+            Assert.Contains("PathBuilder: Include_path_file file generated!!", output);
         }
     }
 }

@@ -21,11 +21,11 @@ namespace ConsoleApplication1
             string cur_dir = System.IO.Directory.GetCurrentDirectory();
 
             //Set current directory to upper path.
-            int i=cur_dir.LastIndexOf(@"\");
+            int i=cur_dir.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             subpath = cur_dir.Substring(0, i);
 
             //Check if an .cproject file is located in this directory (parent directory).
-            answer = System.IO.File.Exists(subpath + @"\.cproject");
+            answer = System.IO.File.Exists(subpath + "/.cproject");
             return (answer);
         }
 
@@ -38,16 +38,16 @@ namespace ConsoleApplication1
             string cur_dir = System.IO.Directory.GetCurrentDirectory();
 
             //Set current directory to upper path.
-            int i=cur_dir.LastIndexOf(@"\");
+            int i=cur_dir.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             subpath = cur_dir.Substring(0, i);
             
             //Creation of the inlcude path list.
-            di=new System.IO.DirectoryInfo(subpath + @"\source");
+            di=new System.IO.DirectoryInfo(subpath + "/source");
             System.IO.DirectoryInfo[] dirs=di.GetDirectories("*.*", System.IO.SearchOption.AllDirectories);
             
 
             //Set the stream for the .cproject file.
-			string eclipse_path = subpath + @"\.cproject";
+			string eclipse_path = subpath + "/.cproject";
 
 			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
 			doc.Load (eclipse_path);

@@ -57,6 +57,21 @@ namespace ConsoleApplication1
 
                     }
 
+                try
+                    {
+                    eclipse_path e = new eclipse_path();
+                    if (e.isEclipseProject() == true)
+                        {
+                        e.updateElipsePath();
+                        Console.WriteLine("PathBuilder: Eclipse .cproject file updated!!");
+                        }
+                    }
+                catch
+                    {
+                    Console.WriteLine("PathBuilder: Error updating the .cproject file, contact the Architetcure team.");
+
+                    }
+
 
                 }
 
