@@ -27,14 +27,14 @@ namespace ConsoleApplication1
                     //Search in source dir for linker_name.txt file.
                     StreamReader datafile = File.OpenText("../../source/linker_name.txt");
                     Console.WriteLine("linker_name.txt found in source folder!");
-                    Linker_name = datafile.ReadToEnd();
+                    Linker_name = datafile.ReadToEnd().Trim();
                     datafile.Dispose();
                     }
                 else
                     {
                     //Take default linker_name.txt file in the tools folder
                     StreamReader datafile = File.OpenText("../linker_name.txt");
-                    Linker_name = datafile.ReadToEnd();
+                    Linker_name = datafile.ReadToEnd().Trim();
                     datafile.Dispose();
                     }
                 
@@ -224,7 +224,8 @@ namespace ConsoleApplication1
 
             catch
                 {
-                // do nothing
+                // keep the existing linker file
+                throw;
                 }
                 
             
