@@ -15,8 +15,6 @@ namespace ConsoleApplication1
 
         public bool isEclipseProject()
         { 
-            System.IO.DirectoryInfo di;
-            bool answer=false;
             string subpath;
             string cur_dir = System.IO.Directory.GetCurrentDirectory();
 
@@ -25,8 +23,7 @@ namespace ConsoleApplication1
             subpath = cur_dir.Substring(0, i);
 
             //Check if an .cproject file is located in this directory (parent directory).
-            answer = System.IO.File.Exists(subpath + "/.cproject");
-            return (answer);
+            return (System.IO.File.Exists(subpath + "/.cproject"));
         }
 
 
@@ -53,7 +50,6 @@ namespace ConsoleApplication1
 			doc.Load (eclipse_path);
 
             System.Xml.XPath.XPathNavigator nav1=doc.CreateNavigator();
-            System.Xml.XPath.XPathNavigator nav2 = doc.CreateNavigator();
 
 
 			//**********   BUILD XPATH QUERY   ***************

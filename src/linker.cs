@@ -156,7 +156,6 @@ namespace ConsoleApplication1
             //Read source_makefile and fetch content .
 
             //Fetch all .obj dependencies that are working on actual files.
-            string line="";
             bool makefile_contents_flag=false;
             String linker_body_buffer="";
             
@@ -214,7 +213,6 @@ namespace ConsoleApplication1
 
                             }
                         }
-                    line = line + temp;
                     }
 
 

@@ -74,7 +74,6 @@ namespace ConsoleApplication1
             StreamWriter file;
             file =File.CreateText(curDir.Substring(0,i) + "/temp.txt");
 
-            string currentDirName = Directory.GetCurrentDirectory();
             
             
 
@@ -249,7 +248,6 @@ namespace ConsoleApplication1
                 StreamWriter file;
                 file = File.CreateText(curDir.Substring(0, i) + "/temp.txt");
 
-                string currentDirName = Directory.GetCurrentDirectory();
 
                 file.Write(header_part);
                 string MyData=FindPath2(sourceDir, search_key, sourceDir, header_part);
