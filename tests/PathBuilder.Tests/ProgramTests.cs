@@ -150,7 +150,7 @@ namespace PathBuilder.Tests
         }
 
         [Fact]
-        public void WithoutCprojectNoEclipseLineAndTheOtherJobsStillRun()
+        public void WithoutCprojectNoEclipseLineAndTheIncludePathFilesAreStillWritten()
         {
             var output = Run(Utilities(NewProject("source/app/a.c", "")));
             Assert.DoesNotContain("Eclipse", output);
